@@ -25,7 +25,8 @@ public class live_manue : MonoBehaviour
 	public GUIStyle no;
 	public GUIStyle ShareStyle;
 	public Rect playPos;
-	public bool IsSound = true;
+	[NonSerialized()]
+	public static bool IsSound = true;
 	public bool Isdialog = false;
 	public bool helpdialog = false;
 	public bool levelshow = false;
@@ -161,8 +162,8 @@ public class live_manue : MonoBehaviour
 		{
 			SocialNetworks.ShareURL("Lion Sniper Hunter", "https://play.google.com/store/apps/details?id=com.example.lion.sniper.hunter");
 		}
-		// IsSound selects which of the two styles is drawn at the same rect. It only stops or
-		// plays this object's AudioSource, and nothing here saves the choice.
+		// IsSound selects which of the two styles is drawn at the same rect. It stops or plays this
+		// object's AudioSource, and the hunt reads it for the roar; nothing here saves the choice.
 		if (IsSound && GUI.Button(soundpos, string.Empty, soundon))
 		{
 			IsSound = false;

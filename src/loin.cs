@@ -33,7 +33,7 @@ public class loin : MonoBehaviour
 	}
 
 	public virtual void  Update (){
-		if (dead == true)
+		if (dead == true && !gui_script.stopescene)
 		{
 			transform.LookAt(Target);
 			// Aims 22 units past Target on z rather than at Target itself.
@@ -196,8 +196,8 @@ public class loin : MonoBehaviour
 		bool sound = true;
 		if (!gui_script.stopescene)
 		{
-			// Plays at most once per second, and only when main_menu.soundbool is true.
-			if (sound == (bool)main_menu.soundbool)
+			// Plays at most once per second, and only when the menu's sound button left IsSound on.
+			if (sound == (bool)live_manue.IsSound)
 			{
 				if (adelay == 0)
 				{
