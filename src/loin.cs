@@ -50,7 +50,8 @@ public class loin : MonoBehaviour
 			{
 				DistBull = (int) Vector3.Distance(bullet.transform.position, transform.position);
 			}
-			// Active keeps this near-miss alert to once per instance.
+			// Active keeps this near-miss alert to once per instance, and the first hit sets it too,
+			// so a hit or dying animal is not alerted again.
 			if (DistBull < 10 && (dead == false && Active == false))
 			{
 				Active = true;
@@ -69,6 +70,7 @@ public class loin : MonoBehaviour
 				{
 					ismove = false;
 					dead = true;
+					Active = true;
 					animation.Play("run", PlayMode.StopAll);
 				}
 				else if(count == 3)

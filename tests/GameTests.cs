@@ -136,7 +136,7 @@ public class GameTests
 		Assert.False(loin.ismove);
 		Assert.Equal("run", Lion.GetComponent<Animation>().clip);
 		Assert.Equal(z - 15, Lion.transform.position.z, 3);
-		Type("hit Lion");
+		Type("hit Lion", "shot 0 0 " + (int)Lion.transform.position.z);
 		z = Lion.transform.position.z;
 		Type("wait 1");
 		Assert.Equal(z, Lion.transform.position.z);
