@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Main menu drawn with immediate-mode GUI. Positions are written for an 800x480 layout and scaled
@@ -194,7 +192,7 @@ public class live_manue : MonoBehaviour
 	/// </summary>
 	public virtual int  GetHeight (float value){
 		float valmod = value * 100 / 480;
-		return Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityBuiltins.parseInt(Screen.height * valmod / 100));
+		return (int)(Screen.height * valmod / 100);
 	}
 
 	/// <summary>
@@ -203,7 +201,7 @@ public class live_manue : MonoBehaviour
 	/// </summary>
 	public virtual int  GetWidth (float value){
 		float valmod = value * 100 / 800;
-		return Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityBuiltins.parseInt(Screen.width * valmod / 100));
+		return (int)(Screen.width * valmod / 100);
 	}
 
 	public virtual void  MapMenu (){
