@@ -175,7 +175,7 @@ public class live_manue : MonoBehaviour
 	}
 
 	public virtual void  quitdialog (){
-		GUI.DrawTexture(new Rect((float)GetWidth(130), (float)GetHeight(75), (float)GetWidth(550), (float)GetHeight(350)), dialogframe);
+		GUI.DrawTexture(new Rect(GetWidth(130), GetHeight(75), GetWidth(550), GetHeight(350)), dialogframe);
 		if (GUI.Button(new Rect(GetWidth(270), GetHeight(245), GetWidth(80), GetHeight(60)), string.Empty, yes))
 		{
 			Application.Quit();
@@ -230,7 +230,7 @@ public class live_manue : MonoBehaviour
 		bool LockedSetting;
 		// GetInt returns 0 for a key never written, so any level not explicitly unlocked stays
 		// locked.
-		if(PlayerPrefs.GetInt((("LockedLevel" + level))) == 0)
+		if(PlayerPrefs.GetInt("LockedLevel" + level) == 0)
 		{
 			LockedSetting = true;
 		}

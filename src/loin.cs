@@ -46,7 +46,7 @@ public class loin : MonoBehaviour
 			{
 				Attack();
 			}
-			if (bullet as GameObject != null)
+			if (bullet != null)
 			{
 				DistBull = (int) Vector3.Distance(bullet.transform.position, transform.position);
 			}
@@ -93,7 +93,7 @@ public class loin : MonoBehaviour
 		if (!gui_script.stopescene)
 		{
 			transform.LookAt(Target);
-			i = (int) UnityEngine.Random.Range((float)-10, (float)10);
+			i = (int) UnityEngine.Random.Range(-10F, 10F);
 			Vector3 pos = transform.position;
 			pos.x = (pos.x + i);
 			transform.position = pos;
@@ -106,7 +106,7 @@ public class loin : MonoBehaviour
 		if (!gui_script.stopescene)
 		{
 			transform.LookAt(Target);
-			i = (int) UnityEngine.Random.Range((float)-10, (float)10);
+			i = (int) UnityEngine.Random.Range(-10F, 10F);
 			Vector3 pos = transform.position;
 			pos.x = (pos.x + i);
 			transform.position = pos;
@@ -195,11 +195,10 @@ public class loin : MonoBehaviour
 	}
 
 	public virtual void  audioplay (){
-		bool sound = true;
 		if (!gui_script.stopescene)
 		{
 			// Plays at most once per second, and only when the menu's sound button left IsSound on.
-			if (sound == (bool)live_manue.IsSound)
+			if (live_manue.IsSound)
 			{
 				if (adelay == 0)
 				{
