@@ -191,8 +191,8 @@ public class live_manue : MonoBehaviour
 	/// screen gives 240*100/480 = 50, then 720*50/100 = 360.
 	/// </summary>
 	public virtual int  GetHeight (float value){
-		float valmod = value * 100 / 480;
-		return (int)(Screen.height * valmod / 100);
+		float percent = value * 100 / 480;
+		return (int)(Screen.height * percent / 100);
 	}
 
 	/// <summary>
@@ -200,8 +200,8 @@ public class live_manue : MonoBehaviour
 	/// 62.5, then 1280*62.5/100 = 800.
 	/// </summary>
 	public virtual int  GetWidth (float value){
-		float valmod = value * 100 / 800;
-		return (int)(Screen.width * valmod / 100);
+		float percent = value * 100 / 800;
+		return (int)(Screen.width * percent / 100);
 	}
 
 	public virtual void  MapMenu (){
@@ -226,7 +226,7 @@ public class live_manue : MonoBehaviour
 		createLevelItem(6, GetWidth(500), GetHeight(300), GetWidth(100), GetHeight(70), level6Texture);
 	}
 
-	public virtual void  createLevelItem (int level, float x, float y, float w, float h, GUIStyle lvltextur){
+	public virtual void  createLevelItem (int level, float x, float y, float w, float h, GUIStyle levelStyle){
 		bool LockedSetting;
 		// GetInt returns 0 for a key never written, so any level not explicitly unlocked stays
 		// locked.
@@ -240,7 +240,7 @@ public class live_manue : MonoBehaviour
 		}
 		Rect r = new Rect(x, y, w, h);
 		// A locked level button is still drawn and clickable; the click is simply ignored.
-		if (GUI.Button(r, string.Empty, lvltextur) && !LockedSetting)
+		if (GUI.Button(r, string.Empty, levelStyle) && !LockedSetting)
 		{
 			isLoadingLevel = true;
 			Application.LoadLevel(level);
